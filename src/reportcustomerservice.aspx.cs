@@ -70,10 +70,8 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             dateStart = String.Format("{0:0000}", Convert.ToInt16(Request.Form[@"year2"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"month2"]));
             whereSql = "and Date_format(saledate,'%Y-%m') = '" + dateStart + "'";
 
-            // Substring(2) cuts the leading day number and space from the long date so the header
-            // shows month and year; this relies on the day part being two characters, as with day
-            // 01.
-            sqlDate = "Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToLongDateString().Substring(2);
+            // The header shows the month's name and the year.
+            sqlDate = "Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToString("MMMM yyyy");
         }
         else if (Radio3.Checked == true) // year
         {
@@ -124,7 +122,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             lblText.Text = "status : " + sqlDate + "  Not found. ";
 
         }
-        ScriptManager.RegisterStartupScript(this, this.GetType(), "script_ref_name", script, true);
+        ScriptManager.RegisterStartupScript(this, this.GetType(), "script_show", script, true);
     }
     private DataTable getDataTogrid(string sqlDate)
     {
@@ -277,9 +275,8 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             }
 
         }
-        // Uses the same key as the other startup scripts on this page, so only one script
-        // registered under that key runs.
-        ScriptManager.RegisterStartupScript(this, this.GetType(), "script_ref_name", scriptSwitch, true);
+        // Has a key of its own, so it runs beside the date and show/hide scripts.
+        ScriptManager.RegisterStartupScript(this, this.GetType(), "script_switch", scriptSwitch, true);
         return dt;
     }
 
@@ -632,9 +629,8 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             e.Row.Cells[2].Text = "<span style=\"font-weight:bold;color:green;\">" + e.Row.Cells[2].Text + "</span>";
             e.Row.Cells[1].Text = "<span style=\"font-weight:bold;color:black;\">" + e.Row.Cells[1].Text + "</span>";
 
-            // The total row is labelled "Total" by setDataLastRow, so this comparison with another
-            // label does not match it.
-            if (e.Row.Cells[0].Text.Trim().Equals("รวม"))
+            // The total row is labelled "Total" by setDataLastRow.
+            if (e.Row.Cells[0].Text.Trim().Equals("Total"))
             {
                 e.Row.Font.Bold = true;
             }
