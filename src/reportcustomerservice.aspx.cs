@@ -659,8 +659,8 @@ public partial class ReportCustomerservice : System.Web.UI.Page
         Response.AddHeader("Content-Disposition", "filename=" + strFileName);
 
         Response.ContentType = "application/vnd.ms-excel";
-        // The header declares one charset while the body is encoded as UTF-8.
-        Response.Charset = "tis-620";
+        // The header declares the charset the body is encoded in, UTF-8.
+        Response.Charset = "utf-8";
         Response.ContentEncoding = System.Text.Encoding.UTF8;
         this.EnableViewState = false;
         dg.AllowPaging = false;
