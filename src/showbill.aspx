@@ -2,6 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
+    <meta charset="utf-8" />
     <title>Bill</title>
     <link rel="stylesheet" type="text/css" href="report.css" />
 </head>
