@@ -7,6 +7,7 @@ using Xunit;
 public class ReportTests
 {
     const string Page = "http://127.0.0.1:8080/reportcustomerservice.aspx";
+    const string Bill = "http://127.0.0.1:8080/showbill.aspx";
     const string BillsHeader = "Shop|Receipt|Sale Date|Customer";
     const string CountsHeader = "Title|Don't press|Satisfied|Unsatisfied|Total";
     readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
@@ -132,10 +133,10 @@ public class ReportTests
     [Fact]
     public async Task ShowbillShowsTheBillOfItsThreeKeys()
     {
-        var bill = Rows(await client.GetStringAsync(Page.Replace("reportcustomerservice", "showbill") + "?TransactionID=46&ComputerID=1&ShopID=2"), "dvBill");
+        var bill = Rows(await client.GetStringAsync(Bill + "?TransactionID=46&ComputerID=1&ShopID=2"), "dvBill");
         Assert.Contains("productlevelname|สาขา Siam", bill);
         Assert.Contains("Description|Paid", bill);
         Assert.Contains("ReceiptID|46", bill);
-        Assert.Contains("Not found.", await client.GetStringAsync(Page.Replace("reportcustomerservice", "showbill") + "?TransactionID=46&ComputerID=1&ShopID=1"));
+        Assert.Contains("Not found.", await client.GetStringAsync(Bill + "?TransactionID=46&ComputerID=1&ShopID=1"));
     }
 }
