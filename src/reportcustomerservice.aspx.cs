@@ -52,7 +52,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
         string dateStart = "";
         string dateEnd = "";
         string whereSql = "";
-        string sqlDate = "";
+        string headerText = "";
 
 
         if (Radio1.Checked == true) // Daliy
@@ -62,7 +62,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             dateStart = String.Format("{0:0000}", Convert.ToInt16(Request.Form[@"year1"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"month1"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"day1"]));
             whereSql = " and Date_format(saledate,'%Y-%m-%d')= '" + dateStart + "'";
             // en-GB parsing of "yyyy-MM-dd" still reads year, month and day in that order.
-            sqlDate = "day-Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToLongDateString();
+            headerText = "day-Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToLongDateString();
 
         }
         else if (Radio2.Checked == true) // Month
@@ -71,7 +71,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             whereSql = "and Date_format(saledate,'%Y-%m') = '" + dateStart + "'";
 
             // The header shows the month's name and the year.
-            sqlDate = "Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToString("MMMM yyyy");
+            headerText = "Month-year : " + (DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB"))).ToString("MMMM yyyy");
         }
         else if (Radio3.Checked == true) // year
         {
@@ -79,14 +79,14 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             whereSql = " and Date_format(saledate,'%Y') = '" + dateStart + "'";
             // The sixth to ninth characters of the en-GB default string hold the year of
             // "01-01-yyyy".
-            sqlDate = "year : " + (DateTime.Parse("01-01-" + Request.Form[@"year3"],
+            headerText = "year : " + (DateTime.Parse("01-01-" + Request.Form[@"year3"],
             new System.Globalization.CultureInfo("en-GB"))).ToString().Substring(4, 4);
 
         }
         else if (Radio4.Checked == true) // Range 
         {
             dateStart = String.Format("{0:0000}", Convert.ToInt16(Request.Form[@"year4s"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"month4s"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"day4s"]));
-            sqlDate = "between : " + DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB")).ToLongDateString();
+            headerText = "between : " + DateTime.Parse(dateStart, new System.Globalization.CultureInfo("en-GB")).ToLongDateString();
 
             dateEnd = String.Format("{0:0000}", Convert.ToInt16(Request.Form[@"year4e"])) + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"month4e"]))
                 + '-' + String.Format("{0:00}", Convert.ToInt16(Request.Form[@"day4e"]));
@@ -95,7 +95,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             whereSql = " and  Date_format(saledate,'%Y-%m-%d') between '" + dateStart + "' and '" + dateEnd + "'";
 
             // setup or set header
-            sqlDate = sqlDate + " to  " + DateTime.Parse(dateEnd, new System.Globalization.CultureInfo("en-GB")).ToLongDateString();
+            headerText = headerText + " to  " + DateTime.Parse(dateEnd, new System.Globalization.CultureInfo("en-GB")).ToLongDateString();
         }
         if (DdlProductLevel.SelectedItem.Value != "-1")
         {
@@ -112,19 +112,19 @@ public partial class ReportCustomerservice : System.Web.UI.Page
         if (DataTable.Rows.Count > 0)
         {
             script = "Showrpt();";
-            lblHeadder.Text = sqlDate;
+            lblHeadder.Text = headerText;
             lblText.Text = "";
         }
         else
         {
             script = "UnShowrpt();";
-            lblHeadder.Text = sqlDate + "<div><span style=\"color:Red;font-weight:bold\">Not found. </span>  </div>";
-            lblText.Text = "status : " + sqlDate + "  Not found. ";
+            lblHeadder.Text = headerText + "<div><span style=\"color:Red;font-weight:bold\">Not found. </span>  </div>";
+            lblText.Text = "status : " + headerText + "  Not found. ";
 
         }
         ScriptManager.RegisterStartupScript(this, this.GetType(), "script_show", script, true);
     }
-    private DataTable getDataTogrid(string sqlDate)
+    private DataTable getDataTogrid(string whereSql)
     {
         string shopsql = "";
         string fristRow = "";
@@ -146,7 +146,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
                                " inner join documenttype t3 on t1.doctype = t3.documenttypeid  \r\n" +
                                " and t3.shopid=0 and t3.langid=1 and t1.CloseComputerID = t3.computerid  \r\n" +
                                " and t1.TransactionStatusID=2 \r\n" +
-                               " inner join ordertransactionstatus t4 on t1.TransactionStatusID = t4.TransactionStatusID \r\n" + sqlDate +
+                               " inner join ordertransactionstatus t4 on t1.TransactionStatusID = t4.TransactionStatusID \r\n" + whereSql +
                                " order by productlevelname,t1.transactionid ";
                 scriptSwitch = "switchGrid();";
             }
@@ -161,7 +161,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
                 " when '2' then count(tableid) else 0 end totservice \r\n" +
                 " from ordertransaction t1    \r\n" +
                 " left join productlevel t2 on t1.ShopID = t2.ProductLevelID  \r\n" +
-                " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0  \r\n" + sqlDate +
+                " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0  \r\n" + whereSql +
                 " group by date_format(saledate,'%m'),tableid \r\n" +
                 " order by date_format(saledate,'%m'),tableid ";
 
@@ -173,7 +173,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
                 fristRow = " select   date_format(saledate,'%M')  HeadRow  \r\n" +
                 " from ordertransaction t1   \r\n" +
                 " left join productlevel t2 on t1.ShopID = t2.ProductLevelID  \r\n" +
-                " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0   \r\n" + sqlDate +
+                " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0   \r\n" + whereSql +
                 " group by date_format(saledate,'%m') \r\n" +
                 " order by date_format(saledate,'%m') ";
 
@@ -222,13 +222,13 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             " when '2' then count(tableid) else 0 end totservice \r\n" +
             " from ordertransaction t1    \r\n" +
             " left join productlevel t2 on t1.ShopID = t2.ProductLevelID  \r\n" +
-            " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0  \r\n" + sqlDate +
+            " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0  \r\n" + whereSql +
             " " + groupBy + " \r\n";
 
             fristRow = " select   " + firstQuery + "   HeadRow  \r\n" +
             " from ordertransaction t1   \r\n" +
             " left join productlevel t2 on t1.ShopID = t2.ProductLevelID  \r\n" +
-            " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0   \r\n" + sqlDate +
+            " where  t1.TransactionStatusID=2 and tableID in (0,1,2 ) and t1.deleted = 0   \r\n" + whereSql +
             " " + secondQuery + " \r\n";
 
             scriptSwitch = "UnswitchGrid();";
