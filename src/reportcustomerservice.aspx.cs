@@ -130,7 +130,6 @@ public partial class ReportCustomerservice : System.Web.UI.Page
         string fristRow = "";
         bool setgrid = false;
         DataTable dtRow = new DataTable();
-        DataTable dt = new DataTable();
         // Bill list for day, month or range; with Radio3 (year) the same option instead gives
         // per-month counts.
         if ((Rdotype1.Checked == true) || (Rdotype2.Checked == true))  // Daliy , Months
@@ -240,7 +239,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             // Header rows come first; ManagementDtForGrid fills them from the count rows.
             dtRow = objDB.List(fristRow, objConn);
         }
-        dt = objDB.List(shopsql, objConn);
+        DataTable dt = objDB.List(shopsql, objConn);
 
         // With no rows neither grid is rebound, so the grid keeps whatever it held before this
         // request.
@@ -390,9 +389,6 @@ public partial class ReportCustomerservice : System.Web.UI.Page
     #region Filter
     private DataTable orderbyBillNew(DataTable dt)
     {
-        DataTable dtresult = new DataTable();
-        // dtresult is the same table as dt, so rows are changed in place.
-        dtresult = dt;
         string receiptCode = "";
         for (int rows = 0; rows < dt.Rows.Count; rows++)
         {
@@ -408,15 +404,15 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             if (dt.Rows[rows]["TransactionStatusID"].ToString().Equals("8") || dt.Rows[rows]["TransactionStatusID"].ToString().Equals("5"))
             {
                 // 8
-                dtresult.Rows[rows]["documenttypeheader"] = receiptCode + "(void)";
+                dt.Rows[rows]["documenttypeheader"] = receiptCode + "(void)";
             }
             else
             {
-                dtresult.Rows[rows]["documenttypeheader"] = receiptCode;
+                dt.Rows[rows]["documenttypeheader"] = receiptCode;
             }
         }
 
-        return dtresult;
+        return dt;
     }
     #endregion
     /// <summary>
@@ -537,16 +533,14 @@ public partial class ReportCustomerservice : System.Web.UI.Page
     }
     public int ConvertNumber(Object TestValue)
     {
-        int returnNumber = 0;
         try
         {
             // Returns 0 when conversion fails, so a bad value cannot be told apart from zero.
-            returnNumber = Convert.ToInt16(TestValue.ToString());
-            return returnNumber;
+            return Convert.ToInt16(TestValue.ToString());
         }
         catch (Exception)
         {
-            return returnNumber;
+            return 0;
         }
 
     }
@@ -562,7 +556,6 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             e.Row.Attributes["onmouseout"] = "this.style.background = '#FFFFFF';";
 
             string param_link = "";
-            string tDat = "";
 
 
             // Reads the last six characters of the receipt text; the receipt code built in
@@ -593,14 +586,13 @@ public partial class ReportCustomerservice : System.Web.UI.Page
     }
     private void setDdlProductLevel()
     {
-        DataTable dt = new DataTable();
         string sqlDdlProductLevel = "select * from productlevel " +
         "where " +
         "IsShop = 1 and " +
         "MasterShop = 0 and  " +
         "Deleted =0 " +
         "order by ProductLevelID";
-        dt = objDB.List(sqlDdlProductLevel, objConn);
+        DataTable dt = objDB.List(sqlDdlProductLevel, objConn);
 
         DdlProductLevel.DataSource = dt;
         DdlProductLevel.DataTextField = "productlevelname";
@@ -703,7 +695,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             gvData.Columns[1].HeaderText = ListLang[3].Lang;
             gvData.Columns[2].HeaderText = ListLang[4].Lang;
             gvData.Columns[3].HeaderText = ListLang[5].Lang;
-            bntReport.Text = ListLang[6].Lang; ;
+            bntReport.Text = ListLang[6].Lang;
 
         }
         catch (Exception)
