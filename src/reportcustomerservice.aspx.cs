@@ -250,7 +250,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
             {
                 if (!Radio3.Checked)
                 {
-                    dt = orderbyBillNew(dt);// seting new option 
+                    dt = setReceiptCode(dt);// seting new option 
                     gvData.DataSource = dt;
                     gvData.DataBind();
                 }
@@ -387,7 +387,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
     /// <returns> DataTable </returns>
     #endregion
     #region Filter
-    private DataTable orderbyBillNew(DataTable dt)
+    private DataTable setReceiptCode(DataTable dt)
     {
         string receiptCode = "";
         for (int rows = 0; rows < dt.Rows.Count; rows++)
@@ -559,7 +559,7 @@ public partial class ReportCustomerservice : System.Web.UI.Page
 
 
             // Reads the last six characters of the receipt text; the receipt code built in
-            // orderbyBillNew is always longer than that.
+            // setReceiptCode is always longer than that.
             if (!((e.Row.Cells[1].Text).Substring(e.Row.Cells[1].Text.Length - 6, 6)).Equals("(void)"))
             {
                 // Columns 9, 10 and 11 are TransactionID, computerid and shopid in the bill
